@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class carinfo : MonoBehaviour
+{
+    public GameObject controlcube;
+    public GameObject parent;
+    public GameObject[] pointL;
+    public GameObject[] pointR;
+    public int cartype;
+    public int carid;
+	public float farlifedistance = 20f;
+    void Update()
+    {
+        Vector3 temp = gameObject.transform.position;
+        if (temp.z + farlifedistance < controlcube.transform.position.z)
+        {
+            parent.GetComponent<cargenerator>().livecars -= 1;
+            Destroy(gameObject);
+        }
+    }
+}

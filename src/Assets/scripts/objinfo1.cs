@@ -1,0 +1,21 @@
+using UnityEngine;
+
+public class objinfo1 : MonoBehaviour
+{
+    public GameObject controlcube;
+    public GameObject parent;
+    public GameObject[] pointL;
+    public GameObject[] pointR;
+    public int objtype;
+    public int objid;
+	public float farlifedistance = 20f;
+    void Update()
+    {
+        Vector3 temp = gameObject.transform.position;
+        if (temp.z + farlifedistance < controlcube.transform.position.z)
+        {
+            parent.GetComponent<objgenerator1>().liveobj -= 1;
+            Destroy(gameObject);
+        }
+    }
+}

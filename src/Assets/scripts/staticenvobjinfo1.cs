@@ -1,0 +1,17 @@
+using UnityEngine;
+
+public class staticenvobjinfo1 : MonoBehaviour
+{
+	public GameObject controlcube;
+	public GameObject parent;
+	public float distance = 20f;
+	void Update()
+	{
+		Vector3 temp = gameObject.transform.position;
+		if (temp.z + distance < controlcube.transform.position.z)
+		{
+			parent.GetComponent<staticenvgenerator1>().liveobj -= 1;
+			Destroy(gameObject);
+		}
+	}
+}
