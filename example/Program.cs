@@ -9,10 +9,14 @@ string line;
 while (!Engine.quit && (line = System.Console.ReadLine()) != null)
 {
     Engine.Frame(line.Trim());
-    var control = lvlscene.control;
-    var ui = lvlscene.ui;
+    var control = GameObject.Find("controlcube").GetComponent<maincontrol>();
+    if (control.gameovercanvas.activeSelf)
+    {
+        System.Console.WriteLine("Game over, score " + control.gameoverscoretext.text);
+        continue;
+    }
+    var ui = GameObject.Find("maincanvas").GetComponent<mainui>();
     var hero = control.hero.transform.position;
-    System.Console.WriteLine(control.gameovercanvas.activeSelf
-        ? "Game over, score " + control.gameoverscoretext.text
-        : System.FormattableString.Invariant($"{ui.scoretext.text} | {ui.multipliertext.text} | {ui.forjumptext.text} | {ui.fornextcartext.text} | hero ({hero.x:F1}, {hero.y:F1}, {hero.z:F1})"));
+    System.Console.WriteLine(System.FormattableString.Invariant(
+        $"{ui.scoretext.text} | {ui.multipliertext.text} | {ui.forjumptext.text} | {ui.fornextcartext.text} | hero ({hero.x:F1}, {hero.y:F1}, {hero.z:F1})"));
 }

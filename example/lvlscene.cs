@@ -5,9 +5,6 @@ using UnityEngine.UI;
 
 public static class lvlscene
 {
-    public static maincontrol control;
-    public static mainui ui;
-
     public static void Register() => Engine.scenes["lvlscene"] = Build;
 
     static void Build()
@@ -22,7 +19,7 @@ public static class lvlscene
         var carparentr2 = Lane("carparentr2", carparents, carsample, 6, 2, 180);
         var barrierparentm = Lane("barrierparentm", carparents, Sample("barriersample", controlcube), -1.5f, 0, 0);
         barrierparentm.GetComponent<objgenerator1>().isstaticdistance = true;
-        barrierparentm.GetComponent<objgenerator1>().staticdist = 10;
+        barrierparentm.GetComponent<objgenerator1>().staticdist = 8;
 
         var frontcars = new GameObject("frontcars");
         var movement = frontcars.AddComponent<frontcarsmovement>();
@@ -69,7 +66,7 @@ public static class lvlscene
         var maincanvas = new GameObject("maincanvas");
         var gameovercanvas = new GameObject("gameovercanvas");
         gameovercanvas.SetActive(false);
-        control = controlcube.AddComponent<maincontrol>();
+        var control = controlcube.AddComponent<maincontrol>();
         control.hero = new GameObject("hero");
         control.speed = .5f;
         control.tempcar = carsample;
@@ -85,7 +82,7 @@ public static class lvlscene
         control.maincanvas = maincanvas;
         control.gameovercanvas = gameovercanvas;
         control.gameoverscoretext = TextOn(gameovercanvas, "gameoverscoretext");
-        ui = maincanvas.AddComponent<mainui>();
+        var ui = maincanvas.AddComponent<mainui>();
         ui.controlcube = controlcube;
         ui.scoretext = TextOn(maincanvas, "scoretext");
         ui.multipliertext = TextOn(maincanvas, "multipliertext");

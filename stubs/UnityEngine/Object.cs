@@ -113,6 +113,9 @@ namespace UnityEngine
 
         public void SetActive(bool value) => activeSelf = value;
 
+        // The first active object of that name.
+        public static GameObject Find(string name) => Engine.objects.Find(o => o.name == name && o.activeInHierarchy);
+
         public T AddComponent<T>() where T : Component => (T)Add(typeof(T));
 
         internal Component Add(Type type)
