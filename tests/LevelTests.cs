@@ -139,6 +139,14 @@ public class LevelTests
         Assert.Equal(car.objid + 1, next.objid);
         AssertOn(next.pointL[0]);
 
+        // Two jumps along, a step to the lane's other side, its cars cut there to a single point, lands on that point.
+        foreach (Transform t in control.carparentl1.transform)
+            t.gameObject.GetComponent<objinfo1>().pointR = new[] { t.gameObject.GetComponent<objinfo1>().pointR[0] };
+        Frames(2, "space");
+        Engine.Frame("z");
+        Frames(2, "");
+        AssertOn(control.car.GetComponent<objinfo1>().pointR[0]);
+
         float relspeed = control.carparentl1.GetComponent<objgenerator1>().relspeed;
         for (int i = 0; i < 200 && Z(control.hero) <= control.farmovez + relspeed; i++)
             Engine.Frame("space");

@@ -175,6 +175,7 @@ public class maincontrol : MonoBehaviour
 
             if (heroposx != heroposxtemp){
                 heroposxtemp = heroposx;
+                heroposz = 0;
                 float distance = 10000;
                 GameObject mintarget = tempcar;
                 foreach (Transform t in objparent.transform){
