@@ -11,8 +11,7 @@ public class carinfo : MonoBehaviour
 	public float farlifedistance = 20f;
     void Update()
     {
-        Vector3 temp = gameObject.transform.position;
-        if (temp.z + farlifedistance < controlcube.transform.position.z)
+        if (gameObject.transform.position.z + farlifedistance < controlcube.transform.position.z)
         {
             parent.GetComponent<cargenerator>().livecars -= 1;
             Destroy(gameObject);

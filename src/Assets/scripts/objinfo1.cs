@@ -11,8 +11,7 @@ public class objinfo1 : MonoBehaviour
 	public float farlifedistance = 20f;
     void Update()
     {
-        Vector3 temp = gameObject.transform.position;
-        if (temp.z + farlifedistance < controlcube.transform.position.z)
+        if (gameObject.transform.position.z + farlifedistance < controlcube.transform.position.z)
         {
             parent.GetComponent<objgenerator1>().liveobj -= 1;
             Destroy(gameObject);

@@ -7,8 +7,7 @@ public class roadlinelife : MonoBehaviour
 	public float distance = 20f;
     void Update()
     {
-        Vector3 temp = gameObject.transform.position;
-		if (temp.z + distance < controlcube.transform.position.z)
+		if (gameObject.transform.position.z + distance < controlcube.transform.position.z)
 		{
 			parent.GetComponent<roadlinegenerator>().livelines -= 1;
 			Destroy(gameObject);

@@ -7,8 +7,7 @@ public class staticenvobjinfo1 : MonoBehaviour
 	public float distance = 20f;
 	void Update()
 	{
-		Vector3 temp = gameObject.transform.position;
-		if (temp.z + distance < controlcube.transform.position.z)
+		if (gameObject.transform.position.z + distance < controlcube.transform.position.z)
 		{
 			parent.GetComponent<staticenvgenerator1>().liveobj -= 1;
 			Destroy(gameObject);
