@@ -205,8 +205,8 @@ public class maincontrol : MonoBehaviour
             heroposzflag = false;
             if (car){
                 objtype = car.GetComponent<objinfo1>().objtype;
-                GameObject par = carGetComponent;
-                hero.transform.position = new Vector3(par.transform.position.x, par.transform.position.y + hero.transform.lossyScale.y / 2, par.transform.position.z);
+                GameObject point = carGetComponent;
+                hero.transform.position = new Vector3(point.transform.position.x, point.transform.position.y + hero.transform.lossyScale.y / 2, point.transform.position.z);
 
                 if (Input.GetKeyUp("space")){
                     if (hero.transform.position.z <= farmovez && heroposx != 0)
